@@ -159,6 +159,8 @@ namespace CoverResizer
 		
 		private void CreateVScrollBar()
 		{
+			// One scroll bar serves all pictures; DrawPictureBoxes lets its Maximum follow them.
+			if (vBar != null) return;
 			// Add a vertical scroll bar to the panel.
 			vBar = new VScrollBar();
 			vBar.BringToFront();
@@ -188,7 +190,7 @@ namespace CoverResizer
 			if (p.InvokeRequired)
 			{
 				AddPictureBoxesDelegate apbd = new AddPictureBoxesDelegate(this.AddPictureBoxes);
-				Invoke(apbd, new object[] {p});
+				BeginInvoke(apbd, new object[] {p});
 			}
 			else
 			{
@@ -253,6 +255,9 @@ namespace CoverResizer
 			{
 				if(chk[i].Checked)
 				{
+					// Later turns rotate the image that this picture's box shows; the first turn
+					// loads it anew from file.
+					bm = (Bitmap)pb[i].Image;
 					switch(rotation[i])
 					{
 						case rotate.rotated0:
@@ -278,8 +283,6 @@ namespace CoverResizer
 							this.Refresh();
 						break;
 						case rotate.rotated90:
-							// Later turns rotate the shared bm again, so they assume it still
-							// holds the image from the earlier turn.
 							bm.RotateFlip(RotateFlipType.Rotate90FlipNone);
 							pb[i].Image = bm;
 
@@ -363,6 +366,7 @@ namespace CoverResizer
 				pb[index].Refresh();
 				pb[index].Update();
 			} // for
+			if (vBar != null) vBar.Maximum = totPicsHeight;
 		}
 		
 		private void DrawPics()
@@ -379,16 +383,21 @@ namespace CoverResizer
 		public void DrawPictures(string[] s)
 		{
 			selectedPics = s;
+			DrawProgressForm();
 			
-			chk = new CheckBox[selectedPics.Length];
+			// Earlier pictures keep their checkboxes and turns; the new ones get empty slots.
+			Array.Resize(ref chk, selectedPics.Length);
+			Array.Resize(ref rotation, selectedPics.Length);
 
-			// The worker thread is joined at once, so the call blocks until drawing finishes. The
-			// drawing itself is marshalled back through Invoke.
+			// The worker thread is joined at once. Before the panel has a handle it draws the
+			// pictures itself; after that the drawing is posted back through BeginInvoke and runs
+			// once this call returns.
 			t = new Thread(new ThreadStart(this.DrawPics));
 			t.Start();		
 			t.Join();
 			
 			CreateVScrollBar();
+			pForm.Close();
 		}
 		
 		private void vBar_OnValueChanged(object sender, EventArgs e)

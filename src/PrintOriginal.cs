@@ -92,14 +92,14 @@ namespace CoverResizer
 				ppe.Graphics.DrawImage(hiResBitmap, leftMargin, topMargin);
 				float secondRow = topMargin + _height + 20;
 
-				// The next picture fits only if its top plus its height stays within 1050, using
-				// the previous picture's height for the check. Each picture is followed by a gap
-				// of 20.
-				while (nrOfPrints < nrPicsToPrint && secondRow <= 1050-_height)
+				// The next picture fits only if its top plus its own height stays within 1050.
+				// Each picture is followed by a gap of 20.
+				while (nrOfPrints < nrPicsToPrint)
 				{
 					bm = new Bitmap(System.Drawing.Image.FromFile(_imagesToPrint[nrOfPrints]));
 					_width = bm.Width;
 					_height = bm.Height;
+					if (secondRow > 1050-_height) break;
 
 					// Create a DPI specific Bitmap from original image to fit paperformat
 					bm.SetResolution(300, 300);
