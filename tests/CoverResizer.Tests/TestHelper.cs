@@ -102,8 +102,9 @@ namespace CoverResizer.Tests
 		/// </summary>
 		public static int PrintedPages(Action print)
 		{
+			// CUPS may give a job the name of an older PDF again, so a PDF counts as new by its time.
 			string pdfFolder = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
-			HashSet<string> before = new HashSet<string>(Directory.Exists(pdfFolder) ? Directory.GetFiles(pdfFolder) : new string[0]);
+			DateTime start = DateTime.UtcNow;
 			using (DialogAnswerer answerer = new DialogAnswerer())
 			{
 				print();
@@ -114,7 +115,7 @@ namespace CoverResizer.Tests
 			{
 				if (Directory.Exists(pdfFolder))
 				{
-					foreach (string file in Directory.GetFiles(pdfFolder).Where(f => !before.Contains(f)))
+					foreach (string file in Directory.GetFiles(pdfFolder).Where(f => File.GetLastWriteTimeUtc(f) > start))
 					{
 						string text = File.ReadAllText(file, Encoding.GetEncoding("ISO-8859-1"));
 						if (text.TrimEnd().EndsWith("%%EOF"))
