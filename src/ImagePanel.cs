@@ -264,18 +264,22 @@ namespace CoverResizer
 							// The first turn reloads from file and caps the height at pbWidth. For
 							// example a 540x800 box becomes 365x540 before turning, because
 							// 540/800 times 540 rounds to 365.
+							Image loaded = System.Drawing.Image.FromFile(selectedPics[i]);
 							if(pb[i].Height > pbWidth) // == 540
 							{
 								float ratio = (float)pbWidth / (float)pb[i].Height;
 								int width = Convert.ToInt32(ratio * pb[i].Width);
-								bm = new Bitmap(System.Drawing.Image.FromFile(selectedPics[i]), new Size(width, pbWidth));
+								bm = new Bitmap(loaded, new Size(width, pbWidth));
 							}
 							else
 							{
-								bm = new Bitmap(System.Drawing.Image.FromFile(selectedPics[i]), pb[i].Size);
+								bm = new Bitmap(loaded, pb[i].Size);
 							}
+							loaded.Dispose();
 							
 							bm.RotateFlip(RotateFlipType.Rotate90FlipNone);
+							// The bitmap that the box showed until now is no longer used.
+							pb[i].Image.Dispose();
 							pb[i].Image = bm;
 							
 							rotation[i] = rotate.rotated90;

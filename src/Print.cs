@@ -72,7 +72,9 @@ namespace CoverResizer
 			Pen myPen =new Pen(myBrush);
 			
 			// Create scaled Bitmap of image
-			bm = new Bitmap(System.Drawing.Image.FromFile(_imagesToPrint[nrOfPrints]), new Size(_width, _height));
+			Image loaded = System.Drawing.Image.FromFile(_imagesToPrint[nrOfPrints]);
+			bm = new Bitmap(loaded, new Size(_width, _height));
+			loaded.Dispose();
 			
 			// Hires bitmap and original dpi
 			Bitmap hiResBitmap = new Bitmap(bm, _width*4, _height*4);
@@ -99,6 +101,11 @@ namespace CoverResizer
 				new PointF(_height+80,topMargin),
 				new PointF(_height+80,_width+57));
 
+			hiResBitmap.Dispose();
+			bm.Dispose();
+			myPen.Dispose();
+			myBrush.Dispose();
+			printFont.Dispose();
 			ppe.HasMorePages = true;
 			if(nrOfPrints == nrPicsToPrint) ppe.HasMorePages = false;
 

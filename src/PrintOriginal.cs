@@ -67,7 +67,9 @@ namespace CoverResizer
 			Pen myPen =new Pen(myBrush);
 			
 			// Create Bitmap of image and check if it is too big for specified papersize
-			bm = new Bitmap(System.Drawing.Image.FromFile(_imagesToPrint[nrOfPrints]));
+			Image loaded = System.Drawing.Image.FromFile(_imagesToPrint[nrOfPrints]);
+			bm = new Bitmap(loaded);
+			loaded.Dispose();
 			_width = bm.Width;
 			_height = bm.Height;
 
@@ -90,16 +92,21 @@ namespace CoverResizer
 				nrOfPrints++;
 
 				ppe.Graphics.DrawImage(hiResBitmap, leftMargin, topMargin);
+				hiResBitmap.Dispose();
 				float secondRow = topMargin + _height + 20;
 
 				// The next picture fits only if its top plus its own height stays within 1050.
-				// Each picture is followed by a gap of 20.
+				// Each picture is followed by a gap of 20. One too big for the paper is left for
+				// the next page, where the size check above rejects it.
 				while (nrOfPrints < nrPicsToPrint)
 				{
-					bm = new Bitmap(System.Drawing.Image.FromFile(_imagesToPrint[nrOfPrints]));
+					bm.Dispose();
+					loaded = System.Drawing.Image.FromFile(_imagesToPrint[nrOfPrints]);
+					bm = new Bitmap(loaded);
+					loaded.Dispose();
 					_width = bm.Width;
 					_height = bm.Height;
-					if (secondRow > 1050-_height) break;
+					if (secondRow > 1050-_height || (_width > 700 && _height > 700)) break;
 
 					// Create a DPI specific Bitmap from original image to fit paperformat
 					bm.SetResolution(300, 300);
@@ -110,9 +117,11 @@ namespace CoverResizer
 
 					nrOfPrints++;
 					ppe.Graphics.DrawImage(hiResBitmap, leftMargin, secondRow);
+					hiResBitmap.Dispose();
 
 					secondRow = secondRow + _height + 20;
 				}
+				bm.Dispose();
 				if(nrOfPrints == 0) { _width = _width + 57; _height = _height + 80; }
 				ppe.HasMorePages = true;
 			}

@@ -68,7 +68,9 @@ namespace CoverResizer
 			Pen myPen =new Pen(myBrush);
 			
 			// Create Bitmap of image and set resolution
-			bm = new Bitmap(System.Drawing.Image.FromFile(_imagesToPrint[nrOfPrints]), new Size(_width, _height));
+			Image loaded = System.Drawing.Image.FromFile(_imagesToPrint[nrOfPrints]);
+			bm = new Bitmap(loaded, new Size(_width, _height));
+			loaded.Dispose();
 			bm.SetResolution(300, 300);
 			
 			// Hires bitmap and original dpi
@@ -98,6 +100,8 @@ namespace CoverResizer
 				new PointF(leftMargin,topMargin));
 
 			ppe.Graphics.DrawImage(hiResBitmap, leftMargin, topMargin);
+			hiResBitmap.Dispose();
+			bm.Dispose();
 
 			float secondRow = topMargin + _height + 20;
 			
@@ -105,7 +109,9 @@ namespace CoverResizer
 			// height plus 20, with the size fixed for the whole job.
 			while (nrOfPrints < nrPicsToPrint && secondRow <= 1050-_height)
 			{
-				bm = new Bitmap(System.Drawing.Image.FromFile(_imagesToPrint[nrOfPrints]), new Size(_width, _height));
+				loaded = System.Drawing.Image.FromFile(_imagesToPrint[nrOfPrints]);
+				bm = new Bitmap(loaded, new Size(_width, _height));
+				loaded.Dispose();
 				bm.SetResolution(300, 300);
 				
 				// Hires bitmap
@@ -134,6 +140,8 @@ namespace CoverResizer
 					new PointF(leftMargin,secondRow));
 	
 				ppe.Graphics.DrawImage(hiResBitmap, leftMargin, secondRow);
+				hiResBitmap.Dispose();
+				bm.Dispose();
 				
 				secondRow = secondRow + _height + 20;
 			}

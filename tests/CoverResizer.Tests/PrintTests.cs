@@ -60,11 +60,16 @@ namespace CoverResizer.Tests
 		[Fact]
 		public void PrintOriginal_RejectsTooBigPicture()
 		{
-			string[] pictures = new string[] {TestHelper.Picture(800, 800, Color.Red, Color.Blue)};
-			using (TestHelper.DialogAnswerer answerer = new TestHelper.DialogAnswerer())
+			// A picture too big for the paper is rejected whether it comes first or after one that fits.
+			string small = TestHelper.Picture(400, 100, Color.Green, Color.Green);
+			string big = TestHelper.Picture(800, 800, Color.Red, Color.Blue);
+			foreach (string[] pictures in new string[][] {new string[] {big}, new string[] {small, big}})
 			{
-				Exception error = Assert.ThrowsAny<Exception>(() => new PrintOriginal(pictures, null));
-				Assert.Equal("Some image is to big and dont fit paper-size.", error.Message);
+				using (TestHelper.DialogAnswerer answerer = new TestHelper.DialogAnswerer())
+				{
+					Exception error = Assert.ThrowsAny<Exception>(() => new PrintOriginal(pictures, null));
+					Assert.Equal("Some image is to big and dont fit paper-size.", error.Message);
+				}
 			}
 		}
 	}
