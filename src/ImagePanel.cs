@@ -153,7 +153,7 @@ namespace CoverResizer
 			for(; indexOfPB < items; indexOfPB++)
 			{
 				pb[indexOfPB] = new PictureBox();
-				this.Controls.Add((Control)pb[indexOfPB]);
+				this.Controls.Add(pb[indexOfPB]);
 			}
 		}
 		
@@ -267,7 +267,7 @@ namespace CoverResizer
 							Image loaded = System.Drawing.Image.FromFile(selectedPics[i]);
 							if(pb[i].Height > pbWidth) // == 540
 							{
-								float ratio = (float)pbWidth / (float)pb[i].Height;
+								float ratio = (float)pbWidth / pb[i].Height;
 								int width = Convert.ToInt32(ratio * pb[i].Width);
 								bm = new Bitmap(loaded, new Size(width, pbWidth));
 							}
@@ -326,7 +326,7 @@ namespace CoverResizer
 			// example 1080x1600 becomes 540x800; narrower ones keep their own size.
 			if (img.Width >= pbWidth) 
 			{ // shrink image
-				double ratio = (double)pbWidth / (double)img.Width;
+				double ratio = (double)pbWidth / img.Width;
 				bm = new Bitmap(System.Drawing.Image.FromFile(selectedPics[index]));
 				int shrinkWithRatio = Convert.ToInt32(bm.Height * ratio);
 

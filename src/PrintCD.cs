@@ -85,7 +85,7 @@ namespace CoverResizer
 			bm = new Bitmap(System.Drawing.Image.FromFile(_imagesToPrint[nrOfPrints]));
 			bm.SetResolution(300, 300);
 			//compare height and width of image to decide if it is front or back
-			double aspectRatio = (double)bm.Height/(double)bm.Width;
+			double aspectRatio = (double)bm.Height/bm.Width;
 			
 			// Ratio 1.2 or more, or 0.85 or less, counts as a back cover; anything in between is a
 			// front. For example 1000x1000 gives 1.0 (front) and 1000x1300 gives 1.3 (back).
@@ -163,7 +163,7 @@ namespace CoverResizer
 			if(nrOfPrints < nrPicsToPrint)
 			{
 				bm = new Bitmap(System.Drawing.Image.FromFile(_imagesToPrint[nrOfPrints]));
-				aspectRatio = (double)bm.Height/(double)bm.Width;
+				aspectRatio = (double)bm.Height/bm.Width;
 				
 				if (aspectRatio >= 1.2 || aspectRatio <= 0.85) // back
 				{
