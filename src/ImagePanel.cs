@@ -21,7 +21,6 @@ namespace CoverResizer
 		private CheckBox[] chk;
 		private Bitmap bm;
 		private ProgressForm pForm;
-		private ProgressBar pBar;
 		private Point formLocation;
 		private int totPicsHeight;
 		private string[] selectedPics;

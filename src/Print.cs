@@ -76,9 +76,8 @@ namespace CoverResizer
 			bm = new Bitmap(loaded, new Size(_width, _height));
 			loaded.Dispose();
 			
-			// Hires bitmap and original dpi
+			// Hires bitmap
 			Bitmap hiResBitmap = new Bitmap(bm, _width*4, _height*4);
-			float originaldpi = bm.HorizontalResolution;
 			hiResBitmap.SetResolution(384, 384);
 
 			nrOfPrints++;

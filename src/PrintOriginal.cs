@@ -64,8 +64,6 @@ namespace CoverResizer
 			float lineHeight = printFont.GetHeight(ppe.Graphics);
 			topMargin = topMargin+lineHeight;
 			
-			Pen myPen =new Pen(myBrush);
-			
 			// Create Bitmap of image and check if it is too big for specified papersize
 			Image loaded = System.Drawing.Image.FromFile(_imagesToPrint[nrOfPrints]);
 			bm = new Bitmap(loaded);
@@ -86,7 +84,6 @@ namespace CoverResizer
 
 				//Create hiresbitmap for print
 				Bitmap hiResBitmap = new Bitmap(bm, _width*4, _height*4);
-				float originaldpi = bm.HorizontalResolution;
 				hiResBitmap.SetResolution(384, 384);
 
 				nrOfPrints++;

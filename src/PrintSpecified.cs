@@ -64,8 +64,6 @@ namespace CoverResizer
 
 			float lineHeight = printFont.GetHeight(ppe.Graphics);
 			topMargin = topMargin+lineHeight;
-
-			Pen myPen =new Pen(myBrush);
 			
 			// Create Bitmap of image and set resolution
 			Image loaded = System.Drawing.Image.FromFile(_imagesToPrint[nrOfPrints]);
@@ -73,9 +71,8 @@ namespace CoverResizer
 			loaded.Dispose();
 			bm.SetResolution(300, 300);
 			
-			// Hires bitmap and original dpi
+			// Hires bitmap
 			Bitmap hiResBitmap = new Bitmap(bm, _width*4, _height*4);
-			float originaldpi = bm.HorizontalResolution;
 			hiResBitmap.SetResolution(384, 384);
 
 			nrOfPrints++;
