@@ -78,21 +78,21 @@ namespace CoverResizer
 			nrOfPrints++;
 			
 			Brush myBrush2 = new SolidBrush(Color.Blue);
-			Pen description =new Pen(myBrush2);
+			Pen myPen =new Pen(myBrush2);
 			// create border - larger it gets move it downwards
 			float lastRow = (float)(topMargin+_height/24.5);
 			float lastColumn = leftMargin+_width/23;
 
-			ppe.Graphics.DrawLine(description,
+			ppe.Graphics.DrawLine(myPen,
 				new PointF(leftMargin, topMargin ),
 				new PointF(_width+lastColumn, topMargin));
-			ppe.Graphics.DrawLine(description,
+			ppe.Graphics.DrawLine(myPen,
 				new PointF(_width+lastColumn, topMargin ),
 				new PointF(_width+lastColumn,_height+lastRow));
-			ppe.Graphics.DrawLine(description,
+			ppe.Graphics.DrawLine(myPen,
 				new PointF(_width+lastColumn,_height+lastRow),
 				new PointF(leftMargin,_height+lastRow));
-			ppe.Graphics.DrawLine(description,
+			ppe.Graphics.DrawLine(myPen,
 				new PointF(leftMargin,_height+lastRow),
 				new PointF(leftMargin,topMargin));
 
@@ -118,21 +118,21 @@ namespace CoverResizer
 				nrOfPrints++;
 
 				myBrush2 = new SolidBrush(Color.Blue);
-				description =new Pen(myBrush2);
+				myPen =new Pen(myBrush2);
 				// create border - larger it gets move it downwards
 				lastRow = (float)(_height/24.8);
 				lastColumn = leftMargin+_width/23;
 
-				ppe.Graphics.DrawLine(description,
+				ppe.Graphics.DrawLine(myPen,
 					new PointF(leftMargin, secondRow ),
 					new PointF(_width+lastColumn, secondRow));
-				ppe.Graphics.DrawLine(description,
+				ppe.Graphics.DrawLine(myPen,
 					new PointF(_width+lastColumn, secondRow),
 					new PointF(_width+lastColumn, secondRow+_height+lastRow));
-				ppe.Graphics.DrawLine(description,
+				ppe.Graphics.DrawLine(myPen,
 					new PointF(_width+lastColumn, secondRow+_height+lastRow),
 					new PointF(leftMargin,secondRow+_height+lastRow));
-				ppe.Graphics.DrawLine(description,
+				ppe.Graphics.DrawLine(myPen,
 					new PointF(leftMargin,secondRow+_height+lastRow),
 					new PointF(leftMargin,secondRow));
 	
