@@ -106,19 +106,19 @@ namespace CoverResizer
 				Pen myPen =new Pen(myBrush2);
 				
 				int downto = 31;
-				int hightAdj = 74;
+				int widthAdj = 74;
 
 				// The frame's right and bottom edges are absolute page coordinates (size plus a
 				// fixed offset). They do not follow leftMargin, so a change to the margins moves
 				// the picture but leaves those two edges where they are.
 				ppe.Graphics.DrawLine(myPen,
 					new PointF(leftMargin, topMargin),
-					new PointF(_backWidth + hightAdj, topMargin));
+					new PointF(_backWidth + widthAdj, topMargin));
 				ppe.Graphics.DrawLine(myPen,
-					new PointF(_backWidth + hightAdj, topMargin),
-					new PointF(_backWidth + hightAdj, _backHeight+downto));
+					new PointF(_backWidth + widthAdj, topMargin),
+					new PointF(_backWidth + widthAdj, _backHeight+downto));
 				ppe.Graphics.DrawLine(myPen,
-					new PointF(_backWidth + hightAdj, _backHeight+downto),
+					new PointF(_backWidth + widthAdj, _backHeight+downto),
 					new PointF(leftMargin, _backHeight + downto));
 				ppe.Graphics.DrawLine(myPen,
 					new PointF(leftMargin, _backHeight+downto),
@@ -139,16 +139,16 @@ namespace CoverResizer
 				Pen myPen =new Pen(myBrush2);
 				
 				int downto = 32;
-				int hightAdj = 69;
+				int widthAdj = 69;
 
 				ppe.Graphics.DrawLine(myPen,
 					new PointF(leftMargin, topMargin),
-					new PointF(_frontWidth + hightAdj, topMargin));
+					new PointF(_frontWidth + widthAdj, topMargin));
 				ppe.Graphics.DrawLine(myPen,
-					new PointF(_frontWidth + hightAdj, topMargin),
-					new PointF(_frontWidth + hightAdj, _frontHeight+downto));
+					new PointF(_frontWidth + widthAdj, topMargin),
+					new PointF(_frontWidth + widthAdj, _frontHeight+downto));
 				ppe.Graphics.DrawLine(myPen,
-					new PointF(_frontWidth + hightAdj, _frontHeight+downto),
+					new PointF(_frontWidth + widthAdj, _frontHeight+downto),
 					new PointF(leftMargin, _frontHeight + downto));
 				ppe.Graphics.DrawLine(myPen,
 					new PointF(leftMargin, _frontHeight + downto),
@@ -177,17 +177,17 @@ namespace CoverResizer
 					Pen myPen =new Pen(myBrush2);
 				
 					int downto = 19; //height - picture
-					int hightAdj =74; //width - picture
+					int widthAdj =74; //width - picture
 					float picturesecondrow = topMargin + _frontHeight + 40;
 
 					ppe.Graphics.DrawLine(myPen,
 						new PointF(leftMargin, picturesecondrow),
-						new PointF(_backWidth + hightAdj, picturesecondrow));
+						new PointF(_backWidth + widthAdj, picturesecondrow));
 					ppe.Graphics.DrawLine(myPen,
-						new PointF(_backWidth + hightAdj, picturesecondrow),
-						new PointF(_backWidth + hightAdj, picturesecondrow+_backHeight+downto));
+						new PointF(_backWidth + widthAdj, picturesecondrow),
+						new PointF(_backWidth + widthAdj, picturesecondrow+_backHeight+downto));
 					ppe.Graphics.DrawLine(myPen,
-						new PointF(_backWidth + hightAdj, picturesecondrow+_backHeight+downto),
+						new PointF(_backWidth + widthAdj, picturesecondrow+_backHeight+downto),
 						new PointF(leftMargin, picturesecondrow + _backHeight + downto));
 					ppe.Graphics.DrawLine(myPen,
 						new PointF(leftMargin, picturesecondrow + _backHeight + downto),
@@ -212,16 +212,16 @@ namespace CoverResizer
 					float picturesecondrow = topMargin + _frontHeight + 40;
 				
 					int downto = 19; //height
-					int hightAdj = 69; //width
+					int widthAdj = 69; //width
 
 					ppe.Graphics.DrawLine(myPen,
 						new PointF(leftMargin, picturesecondrow),
-						new PointF(_frontWidth + hightAdj, picturesecondrow));
+						new PointF(_frontWidth + widthAdj, picturesecondrow));
 					ppe.Graphics.DrawLine(myPen,
-						new PointF(_frontWidth + hightAdj, picturesecondrow),
-						new PointF(_frontWidth + hightAdj, _frontHeight+downto+picturesecondrow));
+						new PointF(_frontWidth + widthAdj, picturesecondrow),
+						new PointF(_frontWidth + widthAdj, _frontHeight+downto+picturesecondrow));
 					ppe.Graphics.DrawLine(myPen,
-						new PointF(_frontWidth + hightAdj, picturesecondrow+_frontHeight+downto),
+						new PointF(_frontWidth + widthAdj, picturesecondrow+_frontHeight+downto),
 						new PointF(leftMargin, _frontHeight + downto + picturesecondrow));
 					ppe.Graphics.DrawLine(myPen,
 						new PointF(leftMargin, _frontHeight + downto + picturesecondrow),
